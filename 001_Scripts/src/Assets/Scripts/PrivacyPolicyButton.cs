@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class PrivacyPolicyButton : MonoBehaviour {
+    void OnMouseDown(){
+		Application.OpenURL("http://www.studio.example/privacy-policy.html");
+	}
+}
