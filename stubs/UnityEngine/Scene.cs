@@ -39,7 +39,6 @@ namespace UnityEngine {
 
 		public static void Frame () {
 			Time.deltaTime = step * Time.timeScale;
-			Time.time += Time.deltaTime;
 			foreach (MonoBehaviour b in Behaviours()) {
 				if (!b.awoken) {
 					b.awoken = true;
@@ -62,6 +61,8 @@ namespace UnityEngine {
 			foreach (MonoBehaviour b in Behaviours()) {
 				if (b.enabled && !b.destroyed && b.gameObject.activeInHierarchy) Call(b, "Update");
 			}
+			// Time.time is the time at a frame's beginning: the first frame's is 0
+			Time.time += step * Time.timeScale;
 			foreach (Timer t in timers.ToArray()) {
 				if (t.due <= Time.time) {
 					timers.Remove(t);
