@@ -8,8 +8,8 @@ using System.Reflection;
 namespace UnityEngine {
 	// The host's side of the engine: the scene, the levels and one frame of the player loop
 	public static class Engine {
-		public const float step = 1f / 60;
-		public static List<GameObject> scene = new List<GameObject>();
+		const float step = 1f / 60;
+		internal static List<GameObject> scene = new List<GameObject>();
 		public static List<Action> levels = new List<Action>();
 		public static bool quit;
 		internal static int next = -1;
@@ -59,7 +59,7 @@ namespace UnityEngine {
 				}
 			}
 			foreach (MonoBehaviour b in Behaviours()) {
-				if (b.enabled && !b.destroyed && b.gameObject.activeInHierarchy) Call(b, "Update");
+				if (b.enabled && b.gameObject.activeInHierarchy) Call(b, "Update");
 			}
 			// Time.time is the time at a frame's beginning: the first frame's is 0
 			Time.time += step * Time.timeScale;
