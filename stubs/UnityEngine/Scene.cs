@@ -43,7 +43,6 @@ namespace UnityEngine {
 				if (!b.awoken) {
 					b.awoken = true;
 					Call(b, "Awake");
-					Call(b, "Main");
 				}
 			}
 			Camera cam = Camera.main;

@@ -28,7 +28,7 @@ public class BirdVolando : MonoBehaviour {
 		Destroy(gameObject);
 	}
 	
-	public virtual void  Main (){
+	public virtual void  Awake (){
 		Invoke("Desaparece",3);
 	}
 }
